@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using AppDetector;
 using csutils;
 
 namespace Example
@@ -25,10 +26,28 @@ namespace Example
                     Print(toml.Values);
                     toml.Save(args[1]);
                     return 0;
+                case "detect":
+                    Detect(args[1]);
+                    return 0;
                 default:
-                    Console.WriteLine("usage: ini FILE | toml FILE");
+                    Console.WriteLine("usage: ini FILE | toml FILE | detect TITLE");
                     return 2;
             }
+        }
+
+        /// <summary>
+        /// Prints the state changes of the application whose window title holds the given text,
+        /// until Enter is pressed.
+        /// </summary>
+        private static void Detect(string title)
+        {
+            AppDetection detection = new AppDetection();
+            detection.ApplicationStateChanged += (sender, e) =>
+                Console.WriteLine("{0} {1} {2}", e.State, e.item.MainWindowTitle, e.item.ProcessName);
+            detection.RegisterDetectionItem(new AppDetection.DetectionParameters { MainWindowTitle = title, MatchPartialTitle = true });
+            Console.WriteLine("Watching for \"{0}\"; press Enter to stop.", title);
+            Console.ReadLine();
+            detection.Shutdown();
         }
 
         private static void Print<T>(Dictionary<string, T> values, string indent = "")
