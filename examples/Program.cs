@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using AppDetector;
 using csutils;
+using MacroInterface;
 
 namespace Example
 {
@@ -29,8 +31,11 @@ namespace Example
                 case "detect":
                     Detect(args[1]);
                     return 0;
+                case "macro":
+                    Macro(args[1]);
+                    return 0;
                 default:
-                    Console.WriteLine("usage: ini FILE | toml FILE | detect TITLE");
+                    Console.WriteLine("usage: ini FILE | toml FILE | detect TITLE | macro FILE");
                     return 2;
             }
         }
@@ -48,6 +53,20 @@ namespace Example
             Console.WriteLine("Watching for \"{0}\"; press Enter to stop.", title);
             Console.ReadLine();
             detection.Shutdown();
+        }
+
+        /// <summary>
+        /// Plays a macro script; the macro engine's stand-in prints each played action.
+        /// </summary>
+        private static void Macro(string path)
+        {
+            Sequencer sequencer = new Sequencer();
+            sequencer.Create();
+            CommandFactory factory = new CommandFactory(sequencer);
+            using (StreamReader reader = new StreamReader(path))
+                factory.CreateMacroCommand(reader).Execute(null);
+            factory.ClearAllMacros();
+            sequencer.Delete();
         }
 
         private static void Print<T>(Dictionary<string, T> values, string indent = "")

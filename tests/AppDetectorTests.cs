@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Threading;
 using AppDetector;
 using Xunit;
@@ -17,24 +16,18 @@ namespace Tests
     /// </summary>
     public sealed class DetectorFixture : IDisposable
     {
-        [DllImport("libc", CharSet = CharSet.Ansi)]
-        static extern int setenv(string name, string value, int overwrite);
-
-        public readonly string ForegroundFile = Path.Combine(Path.GetTempPath(), "g4tests-foreground-" + Environment.ProcessId);
         public readonly AppDetection Detector;
         public readonly List<AppStateChangedEventArgs> Events = new List<AppStateChangedEventArgs>();
 
         public DetectorFixture()
         {
-            // The native environment, which the stand-in reads; Environment's own copy is not it.
-            setenv("USER32_FOREGROUND_FILE", ForegroundFile, 1);
             Detector = new AppDetection();
             Detector.ApplicationStateChanged += (sender, e) => { lock (Events) Events.Add(e); };
         }
 
         public void SetForeground(string title)
         {
-            File.WriteAllText(ForegroundFile, Environment.ProcessId + "\n" + title + "\n");
+            File.WriteAllText(NativeStubs.ForegroundFile, Environment.ProcessId + "\n" + title + "\n");
         }
 
         /// <summary>
@@ -59,7 +52,7 @@ namespace Tests
         public void Dispose()
         {
             Detector.Shutdown();
-            File.Delete(ForegroundFile);
+            File.Delete(NativeStubs.ForegroundFile);
         }
     }
 
