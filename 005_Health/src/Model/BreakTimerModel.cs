@@ -95,6 +95,7 @@ namespace Health.Model
         {
             RestartTimers();
             HasDuration = true;
+            ShowIntervalSeconds = true;
             // Copies are kept so that editing this timer's settings leaves the shared defaults
             // untouched.
             Interval = interval.Copy();
