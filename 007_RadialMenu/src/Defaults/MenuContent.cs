@@ -21,6 +21,7 @@ namespace RadialMenu.Defaults
             DisplayTextProperty = menuContent.DisplayTextProperty;
             IconProperty = menuContent.IconProperty;
             CommandProperty = menuContent.CommandProperty;
+            Category = menuContent.Category;
             uid = Guid.NewGuid();
         }
         public MenuContent (String DisplayText, object Icon, ICommand command)
@@ -34,6 +35,13 @@ namespace RadialMenu.Defaults
         }
 
         public Guid uid { get; set; }
+
+        public String DisplayText { get => DisplayTextProperty; set => DisplayTextProperty = value; }
+
+        /// <summary>
+        /// The group the content is listed under in menus.
+        /// </summary>
+        public String Category { get; set; }
 
         public String DisplayTextProperty
         {
