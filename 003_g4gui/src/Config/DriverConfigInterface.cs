@@ -1,5 +1,4 @@
 using System;
-using WindowApi;
 
 namespace g4gui.Config
 {

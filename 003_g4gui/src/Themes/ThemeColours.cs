@@ -1,4 +1,4 @@
-using DevInfo;
+using static g4gui.DevInfo;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;

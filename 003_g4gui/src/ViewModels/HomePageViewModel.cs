@@ -72,16 +72,16 @@ namespace g4gui.ViewModels
       // Matches only when the hovered item is a string. "0" and any other value do nothing.
       switch (parameter)
       {
-        case "1": Process.Start("https://www.vendor.example/pages/getting-started-with-your-pen-grip-mouse"); break;
+        case "1": Process.Start(new ProcessStartInfo("https://www.vendor.example/pages/getting-started-with-your-pen-grip-mouse") { UseShellExecute = true }); break;
         case "2":
           // The registration flag is saved before the page opens, whether or not the user
           // completes registration.
           Settings.Default.hasRegistered = true;
           Settings.Default.Save();
-          Process.Start("https://www.vendor.example/pages/product-registration");
+          Process.Start(new ProcessStartInfo("https://www.vendor.example/pages/product-registration") { UseShellExecute = true });
           break;
-        case "3": Process.Start("https://support.vendor.example/portal"); break;
-        case "4": Process.Start("https://www.vendor.example/pen-grip-survey-p3"); break;
+        case "3": Process.Start(new ProcessStartInfo("https://support.vendor.example/portal") { UseShellExecute = true }); break;
+        case "4": Process.Start(new ProcessStartInfo("https://www.vendor.example/pen-grip-survey-p3") { UseShellExecute = true }); break;
       }
     }
     private void Action2(object obj)

@@ -7,11 +7,9 @@ using g4gui.Util;
 using g4gui.Views;
 using System;
 using g4gui.Types;
-using WindowAPI;
-using cstUtil;
+using csutils;
 using log4net;
 using System.ComponentModel;
-using Hardcodet.Wpf.TaskbarNotification;
 using System.Windows.Interop;
 using System.ComponentModel.Design.Serialization;
 

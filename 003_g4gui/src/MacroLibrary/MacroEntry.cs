@@ -1,0 +1,31 @@
+using System;
+using g4gui.WpfInfrastructure;
+
+namespace g4gui.MacroLibrary
+{
+    /// <summary>
+    /// A macro of the library: its name, its script file under kScriptSearchFolder, its icon glyph
+    /// and its category.
+    /// </summary>
+    public class MacroEntry
+    {
+        public static readonly string kScriptSearchFolder = string.Concat(Environment.GetEnvironmentVariable("LocalAppData"), UiConstants.SettingsPath, @"Scripts\");
+
+        public string Name { get; set; }
+        public string ScriptPath { get; set; }
+        public int Icon { get; set; }
+        public string Category { get; set; }
+
+        public MacroEntry()
+        {
+        }
+
+        public MacroEntry(string name, string scriptPath, int icon, string category)
+        {
+            Name = name;
+            ScriptPath = scriptPath;
+            Icon = icon;
+            Category = category;
+        }
+    }
+}
