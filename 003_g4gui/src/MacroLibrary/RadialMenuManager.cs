@@ -69,7 +69,7 @@ namespace g4gui.MacroLibrary
                 engine.ActionReported += (sender, action) =>
                 {
                     if (action == Configuration.eActions.ONPEN_RING)
-                        Application.Current.Dispatcher.BeginInvoke(new Action(m_radialPopup.Open));
+                        Application.Current?.Dispatcher.BeginInvoke(new Action(m_radialPopup.Open));
                 };
             }
         }

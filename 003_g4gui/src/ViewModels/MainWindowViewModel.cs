@@ -84,7 +84,7 @@ namespace g4gui.ViewModels
             // The device as the driver reports it; this sets the variant's theme, images and tabs.
             DeviceModel.Update(m_engine);
             m_engine.DeviceChanged += (sender, e) =>
-                Application.Current.Dispatcher.BeginInvoke(new Action(() => DeviceModel.Update(m_engine)));
+                Application.Current?.Dispatcher.BeginInvoke(new Action(() => DeviceModel.Update(m_engine)));
 
             if (StartFlags.hasHealth && DeviceModel.devInfo.HasHealth)
             {
