@@ -51,7 +51,7 @@ namespace g4gui
 
         private void Client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
-            if (e.UserState == m_installerAddress)
+            if (ReferenceEquals(e.UserState, m_installerAddress))
                 OnDriverFileDownloaded?.Invoke(this, e);
             else
                 OnMetaFileDownloaded?.Invoke(this, e);

@@ -1,6 +1,6 @@
 // Stands in for the driver bridge's configuration (CLI.Configuration): only the members that the
-// control panel calls. It keeps each presenter gesture's action, custom key and modifiers, as the
-// driver does, in memory.
+// control panel calls. It keeps each presenter gesture's action, custom key and modifiers, and
+// each tilt axis's mode and action, as the driver does, in memory.
 using System.Collections.Generic;
 
 namespace CLI
@@ -72,6 +72,13 @@ namespace CLI
 
         private readonly Dictionary<int, Assignment> m_presenter = new Dictionary<int, Assignment>();
 
+        /// <summary>
+        /// By axis, 0 horizontal and 1 vertical: the mode (0 one action both ways, 1 one each way)
+        /// and the action.
+        /// </summary>
+        private readonly int[] m_tiltMode = { 0, 0 };
+        private readonly int[] m_tiltAction = { (int)eActions.SCROLL_HORIZONTAL, (int)eActions.SCROLL_ACCEL };
+
         public Configuration()
         {
             for (int gesture = 0; gesture < (int)ePresenterGestures.PRES_GESTURE_NUM; gesture++)
@@ -101,6 +108,22 @@ namespace CLI
         public void SetAssignedPresAction(int presGesture, int action, int modifiers, int key)
         {
             m_presenter[presGesture] = new Assignment { Action = action, Modifiers = modifiers, Key = key };
+        }
+
+        public int GetTiltMode(int axis)
+        {
+            return m_tiltMode[axis];
+        }
+
+        public int GetTiltAction(int axis)
+        {
+            return m_tiltAction[axis];
+        }
+
+        public void SetTilt(int axis, int mode, int action)
+        {
+            m_tiltMode[axis] = mode;
+            m_tiltAction[axis] = action;
         }
     }
 }

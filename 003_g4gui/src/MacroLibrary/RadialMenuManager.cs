@@ -121,6 +121,9 @@ namespace g4gui.MacroLibrary
                                                    new Typeface("Segoe MDL2 Assets"), 32, Brushes.White, 1.0);
             Canvas icon = new Canvas { Width = 32, Height = 32 };
             icon.Children.Add(new System.Windows.Shapes.Path { Data = text.BuildGeometry(new Point(0, 0)) });
+            // The icon is drawn through a brush, outside any window, so it is laid out here.
+            icon.Measure(new Size(icon.Width, icon.Height));
+            icon.Arrange(new Rect(0, 0, icon.Width, icon.Height));
             return icon;
         }
 
