@@ -1,6 +1,5 @@
 using g4gui.Types;
 using g4gui.ViewModels;
-using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -19,7 +18,7 @@ namespace g4gui.Views
         /// </summary>
         private void TiltHelpButton_MouseEnter(object sender, MouseEventArgs e)
         {
-            HelpItems.eHelpItems item = (HelpItems.eHelpItems)Enum.Parse(typeof(HelpItems.eHelpItems), (string)((FrameworkElement)sender).Tag);
+            HelpItems.eHelpItems item = (HelpItems.eHelpItems)((FrameworkElement)sender).Tag;
             ((TiltButtonGestureViewModel)DataContext).VariantImagesViewModel.TiltHelpButton_MouseEnter(sender, e, item);
         }
     }
