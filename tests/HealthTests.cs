@@ -28,6 +28,18 @@ namespace Tests
         }
 
         /// <summary>
+        /// Slices 10 minutes ago (active), 9 (rest) and 8 (active).
+        /// </summary>
+        private StatisticsDb OpenWithActiveRestActive(DateTime now)
+        {
+            StatisticsDb db = Open();
+            Add(db, false, now.AddMinutes(-10));
+            Add(db, true, now.AddMinutes(-9));
+            Add(db, false, now.AddMinutes(-8));
+            return db;
+        }
+
+        /// <summary>
         /// Stamps are stored to the second; the tests use whole seconds.
         /// </summary>
         private static DateTime Now()
@@ -57,12 +69,9 @@ namespace Tests
         [Fact]
         public void LastMovementIsTheStartOfTheFirstRunOfConsecutiveActiveSlices()
         {
-            StatisticsDb db = Open();
             DateTime now = Now();
             DateTime since = now.AddMinutes(-20);
-            Add(db, false, now.AddMinutes(-10));
-            Add(db, true, now.AddMinutes(-9));
-            Add(db, false, now.AddMinutes(-8));
+            StatisticsDb db = OpenWithActiveRestActive(now);
             Add(db, false, now.AddMinutes(-7));
             Add(db, false, now.AddMinutes(-6));
 
@@ -76,12 +85,9 @@ namespace Tests
         [Fact]
         public void ActivityIndexOffsetIsTheStampOfThatActiveSlice()
         {
-            StatisticsDb db = Open();
             DateTime now = Now();
             DateTime since = now.AddMinutes(-20);
-            Add(db, false, now.AddMinutes(-10));
-            Add(db, true, now.AddMinutes(-9));
-            Add(db, false, now.AddMinutes(-8));
+            StatisticsDb db = OpenWithActiveRestActive(now);
 
             Assert.Equal(now.AddMinutes(-10), db.GetActivityIndexOffset(since, 1));
             Assert.Equal(now.AddMinutes(-8), db.GetActivityIndexOffset(since, 2));
