@@ -33,6 +33,11 @@ namespace Radial_gui
 
         public List<RadialItem> RadialItems { get; } = new List<RadialItem>();
 
+        /// <summary>
+        /// The wheel's buttons, one per item in the same order.
+        /// </summary>
+        private readonly List<Button> m_buttons = new List<Button>();
+
         public RadialPopup()
         {
             // A click of the centre opens its menu, as a right click does.
@@ -87,10 +92,15 @@ namespace Radial_gui
             Update();
         }
 
+        /// <summary>
+        /// Only the item's own button takes the command; the wheel is not built again.
+        /// </summary>
         public void SetCommand(MenuContent content, ICommand command)
         {
             content.CommandProperty = command;
-            Update();
+            int index = RadialItems.FindIndex(x => x.content == content);
+            if (index >= 0)
+                m_buttons[index].Command = command;
         }
 
         public void SetCentreContextMenu(ContextMenu contextMenu)
@@ -100,7 +110,7 @@ namespace Radial_gui
 
         private void Update()
         {
-            List<Button> buttons = new List<Button>();
+            m_buttons.Clear();
             foreach (RadialItem item in RadialItems)
             {
                 Button button = new Button
@@ -110,9 +120,9 @@ namespace Radial_gui
                     CommandParameter = item
                 };
                 button.OnClick += (sender, e) => m_popup.IsOpen = false;
-                buttons.Add(button);
+                m_buttons.Add(button);
             }
-            m_wheel.SetButtons(buttons);
+            m_wheel.SetButtons(m_buttons);
         }
     }
 }
