@@ -29,6 +29,15 @@ namespace g4gui.ViewModels
                 if (value == DesktopPresenterModel.Modes.ENABLED)
                 {
                     m_popup = new DesktopPresenterPopup(this);
+                    // Closed by its own window button, the toolbar turns the presenter off as Off does.
+                    m_popup.Closed += (sender, e) =>
+                    {
+                        if (sender == m_popup)
+                        {
+                            m_popup = null;
+                            Mode = DesktopPresenterModel.Modes.DISABLED;
+                        }
+                    };
                     m_popup.Show();
                 }
                 else

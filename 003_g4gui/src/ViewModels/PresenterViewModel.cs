@@ -491,6 +491,11 @@ namespace g4gui.ViewModels
             PresenterGestureActions[0].Gesture.m_PresenterHolds = 2;
             PresenterGestureActions[1].Gesture.m_PresenterHolds = 1;
             PresenterGestureActions[2].Gesture.m_PresenterHolds = 1;
+
+            for (int i = 0; i < 3; i++)
+            {
+                SetHoldFunction(i, (OutputActionEnums.PresenterHolds)PresenterGestureActions[i].Gesture.m_PresenterHolds);
+            }
         }
 
         public void RestorePresenter_Settings()
@@ -614,9 +619,13 @@ namespace g4gui.ViewModels
             Cfg.SetAssignedPresAction(inPresGesture, action.ActionIdx, action.CustomMod, action.CustomKey);
         }
 
+        /// <summary>
+        /// Sets the hold of the button at inPresGesture in PresenterGestureActions, which shows in
+        /// its hold picker and is written to the config as a hold picked there is.
+        /// </summary>
         private void SetHoldFunction(int inPresGesture, OutputActionEnums.PresenterHolds holdFn)
         {
-            
+            PresenterGestureActions[inPresGesture].Gesture.ActionsArray[1].ActionIdx = (int)PresenterHoldConverter.HoldLookup.First(x => x.Value == holdFn).Key;
         }
 
     }

@@ -250,12 +250,12 @@ namespace g4gui.WpfInfrastructure.Converters
                 // and slider speed 8 gives position 7 (10).
                 if (valueToFind <= pair.Value)
                 {
-                    return pair.Key;
+                    return (double)pair.Key;
                 }
             }
 
             // Reached only when the value exceeds 127.
-            return 10; //if this didnt work, then this real world value really isnt on this mouse - for some reason, they just play it safe and default the slider to max speed
+            return 10.0; //if this didnt work, then this real world value really isnt on this mouse - for some reason, they just play it safe and default the slider to max speed
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
