@@ -105,6 +105,15 @@ namespace g4gui.MacroLibrary
             contentLibrary = library;
         }
 
+        /// <summary>
+        /// Removes every macro that the libraries built so far loaded into the engine: their
+        /// contents play nothing after it.
+        /// </summary>
+        public void ClearAllMacros()
+        {
+            m_commandFactory.ClearAllMacros();
+        }
+
         private MenuContent CreateContent(string label, int glyph, string category, StreamReader script)
         {
             MenuContent content = new MenuContent(label, CreateIcon(glyph), m_commandFactory.CreateMacroCommand(script));

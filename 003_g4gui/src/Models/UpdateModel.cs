@@ -1,4 +1,3 @@
-using g4gui.ViewModels;
 using Prism.Commands;
 using Prism.Mvvm;
 
@@ -11,7 +10,10 @@ namespace g4gui.Models
     {
         private readonly Device m_device;
 
-        public UpdaterViewModel UpdaterViewModel { get; }
+        /// <summary>
+        /// Ends the control panel, for the installer that an updates window starts.
+        /// </summary>
+        public DelegateCommand ShutdownCmd { get; }
 
         private bool _IsUpdateAvailable;
         /// <summary>
@@ -43,7 +45,7 @@ namespace g4gui.Models
                 if (e.PropertyName == nameof(DeviceStatusModel.FirmwareVersion))
                     RaisePropertyChanged(nameof(IsFwUpgradeAvailable));
             };
-            UpdaterViewModel = new UpdaterViewModel(shutdownCmd);
+            ShutdownCmd = shutdownCmd;
 
             AutoUpdater checker = new AutoUpdater();
             checker.OnMetaFileDownloaded += (sender, e) =>

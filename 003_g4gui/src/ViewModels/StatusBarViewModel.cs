@@ -175,7 +175,8 @@ namespace g4gui.ViewModels
 
         private void UpgradeApplicationClicked(object param)
         {
-            UpdatesWindow updateWindow = new UpdatesWindow(this.updateModel.UpdaterViewModel);
+            // Each window checks afresh, with its own download.
+            UpdatesWindow updateWindow = new UpdatesWindow(new UpdaterViewModel(this.updateModel.ShutdownCmd));
             updateWindow.Show();
         }
 

@@ -151,6 +151,8 @@ namespace g4gui.ViewModels
     /// </summary>
     public void UpdateLiveMenu()
     {
+      // The live wheel is built again from a new library, so the macros of the earlier ones go.
+      configRadial.ClearAllMacros();
       configRadial.UpdateContentLibrary();
       LiveRadialPopup.ClearAllMenuItems();
 
