@@ -50,7 +50,7 @@ namespace Tests
             Assert.Equal(DisplayStringCollections.V102Errors[send], V102.GetErrorString(send));
             Assert.Equal(DisplayStringCollections.V102Success[send], V102.GetSuccessString(send));
             Assert.Equal(DisplayStringCollections.V102Gifs[send], V102.GetGifString(send));
-            Assert.Equal("", V102.GetImageString(send));
+            Assert.Equal(DisplayStringCollections.V102Images[send], V102.GetImageString(send));
             Assert.Equal("", V102.GetInstructionString((int)Step_Enum.PROGRAM_START));
         }
     }

@@ -69,5 +69,13 @@ namespace fw_upgrader_gui.BootloaderModes
             { (int)Step_Enum.SMMC_SEND_CHANGES, "progress.gif" },
             { (int)Step_Enum.REBOOT_DEVICE, "progress.gif" },
         };
+
+        public static Dictionary<int, string> V102Images = new Dictionary<int, string>
+        {
+            { (int)Step_Enum.START, "device.png" },
+            { (int)Step_Enum.READ_VERSION, "device.png" },
+            { (int)Step_Enum.SMMC_SEND_CHANGES, "device.png" },
+            { (int)Step_Enum.REBOOT_DEVICE, "device.png" },
+        };
     }
 }

@@ -41,7 +41,7 @@ namespace fw_upgrader_gui.BootloaderModes
 
         public override string GetImageString(int val)
         {
-            return GetString(val, DisplayStringCollections.V100Images);
+            return GetString(val, DisplayStringCollections.V102Images);
 
         }
 
