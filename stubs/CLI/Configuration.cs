@@ -1,6 +1,6 @@
 // Stands in for the driver bridge's configuration (CLI.Configuration): only the members that the
-// control panel calls. It keeps each presenter gesture's action, custom key and modifiers, and
-// each tilt axis's mode and action, as the driver does, in memory.
+// control panel calls. It keeps each presenter and tilt gesture's action, custom key and
+// modifiers, and each tilt axis's mode, as the driver does, in memory.
 using System.Collections.Generic;
 
 namespace CLI
@@ -63,6 +63,17 @@ namespace CLI
             PRES_GESTURE_NUM
         }
 
+        /// <summary>
+        /// The tilt gestures: by axis, horizontal then vertical, the action for both ways, then the
+        /// one-way actions right or up (POS) and left or down (NEG), as index = axis * 3 + way.
+        /// </summary>
+        public enum eTiltGestures
+        {
+            HORZ_BIDIR = 0, HORZ_POS, HORZ_NEG,
+            VERT_BIDIR, VERT_POS, VERT_NEG,
+            TILT_GESTURE_NUM
+        }
+
         private struct Assignment
         {
             public int Action;
@@ -73,11 +84,10 @@ namespace CLI
         private readonly Dictionary<int, Assignment> m_presenter = new Dictionary<int, Assignment>();
 
         /// <summary>
-        /// By axis, 0 horizontal and 1 vertical: the mode (0 one action both ways, 1 one each way)
-        /// and the action.
+        /// By axis, 0 horizontal and 1 vertical: 0 one action both ways, 1 one each way.
         /// </summary>
         private readonly int[] m_tiltMode = { 0, 0 };
-        private readonly int[] m_tiltAction = { (int)eActions.SCROLL_HORIZONTAL, (int)eActions.SCROLL_ACCEL };
+        private readonly Assignment[] m_tilt = new Assignment[(int)eTiltGestures.TILT_GESTURE_NUM];
 
         public Configuration()
         {
@@ -88,6 +98,8 @@ namespace CLI
             m_presenter[(int)ePresenterGestures.MB1_TAP1] = new Assignment { Action = (int)eActions.PRESENTER_FORWARD };
             m_presenter[(int)ePresenterGestures.MB2_TAP1] = new Assignment { Action = (int)eActions.PRESENTER_BACKWARD };
             m_presenter[(int)ePresenterGestures.MB3_TAP1] = new Assignment { Action = (int)eActions.PRESENTER_BACKWARD };
+            m_tilt[(int)eTiltGestures.HORZ_BIDIR].Action = (int)eActions.SCROLL_HORIZONTAL;
+            m_tilt[(int)eTiltGestures.VERT_BIDIR].Action = (int)eActions.SCROLL_ACCEL;
         }
 
         public int GetAssignedPresAction(int presGesture)
@@ -115,15 +127,29 @@ namespace CLI
             return m_tiltMode[axis];
         }
 
-        public int GetTiltAction(int axis)
-        {
-            return m_tiltAction[axis];
-        }
-
-        public void SetTilt(int axis, int mode, int action)
+        public void SetTiltMode(int axis, int mode)
         {
             m_tiltMode[axis] = mode;
-            m_tiltAction[axis] = action;
+        }
+
+        public int GetTiltAction(int tiltGesture)
+        {
+            return m_tilt[tiltGesture].Action;
+        }
+
+        public int GetTiltCustomKey(int tiltGesture)
+        {
+            return m_tilt[tiltGesture].Key;
+        }
+
+        public int GetTiltCustomKeyMod(int tiltGesture)
+        {
+            return m_tilt[tiltGesture].Modifiers;
+        }
+
+        public void SetTiltAction(int tiltGesture, int action, int modifiers, int key)
+        {
+            m_tilt[tiltGesture] = new Assignment { Action = action, Modifiers = modifiers, Key = key };
         }
     }
 }

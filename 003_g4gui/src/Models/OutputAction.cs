@@ -49,7 +49,8 @@ namespace g4gui.Models
     }
 
     /// <summary>
-    /// A tilt gesture: one action for both directions (Bi) or one each (Single).
+    /// A tilt gesture: one action for both directions (Bi) or one each (Single), Pos right or up
+    /// and Neg left or down.
     /// </summary>
     public class GestureOutputAction : BindableBase
     {
@@ -61,6 +62,29 @@ namespace g4gui.Models
         }
 
         public OutputAction BiDir { get; } = new OutputAction();
+        public OutputAction Pos { get; } = new OutputAction();
+        public OutputAction Neg { get; } = new OutputAction();
+
+        /// <summary>
+        /// The driver's tilt gesture of an axis (0 horizontal, 1 vertical), each action's Id its
+        /// CLI.Configuration.eTiltGestures index; each change is written back.
+        /// </summary>
+        public static GestureOutputAction FromDriver(CLI.Configuration cfg, int axis)
+        {
+            GestureOutputAction gesture = new GestureOutputAction { OpMode = (GestureOpMode)cfg.GetTiltMode(axis) };
+            gesture.PropertyChanged += (sender, e) => cfg.SetTiltMode(axis, (int)gesture.OpMode);
+            OutputAction[] actions = { gesture.BiDir, gesture.Pos, gesture.Neg };
+            for (int way = 0; way < actions.Length; way++)
+            {
+                OutputAction action = actions[way];
+                action.Id = axis * 3 + way;
+                action.ActionIdx = cfg.GetTiltAction(action.Id);
+                action.CustomKey = cfg.GetTiltCustomKey(action.Id);
+                action.CustomMod = cfg.GetTiltCustomKeyMod(action.Id);
+                action.PropertyChanged += (sender, e) => cfg.SetTiltAction(action.Id, action.ActionIdx, action.CustomMod, action.CustomKey);
+            }
+            return gesture;
+        }
     }
 
     /// <summary>

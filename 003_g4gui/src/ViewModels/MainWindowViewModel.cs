@@ -13,7 +13,6 @@ using Prism.Mvvm;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Windows;
 
 namespace g4gui.ViewModels
@@ -75,7 +74,8 @@ namespace g4gui.ViewModels
             PresenterViewModel.PresenterGestureChanged += (sender, e) =>
                 Log.Info(string.Format("Presenter gesture {0} set to {1}", e.m_OutputAction.Id, (Configuration.eActions)e.m_OutputAction.ActionIdx));
 
-            TiltButtonGestureViewModel = new TiltButtonGestureViewModel(TiltGesture(0), TiltGesture(1), VariantImagesViewModel);
+            TiltButtonGestureViewModel = new TiltButtonGestureViewModel(GestureOutputAction.FromDriver(m_engine.Configuration, 0),
+                                                                        GestureOutputAction.FromDriver(m_engine.Configuration, 1), VariantImagesViewModel);
 
             WheelSettingsViewModel = new WheelSettingsViewModel();
             WheelSettingsViewModel.liveRadial = new RadialMenuManager(m_engine);
@@ -97,21 +97,6 @@ namespace g4gui.ViewModels
                 m_healthLogic.Register();
                 HealthViewModel.healthControl.Enable();
             }
-        }
-
-        /// <summary>
-        /// The device's tilt gesture of an axis (0 horizontal, 1 vertical); each change is
-        /// written back.
-        /// </summary>
-        private GestureOutputAction TiltGesture(int axis)
-        {
-            Configuration cfg = m_engine.Configuration;
-            GestureOutputAction gesture = new GestureOutputAction { OpMode = (GestureOpMode)cfg.GetTiltMode(axis) };
-            gesture.BiDir.ActionIdx = cfg.GetTiltAction(axis);
-            PropertyChangedEventHandler write = (sender, e) => cfg.SetTilt(axis, (int)gesture.OpMode, gesture.BiDir.ActionIdx);
-            gesture.PropertyChanged += write;
-            gesture.BiDir.PropertyChanged += write;
-            return gesture;
         }
 
         /// <summary>

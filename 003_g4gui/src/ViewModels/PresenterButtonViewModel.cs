@@ -1,6 +1,5 @@
 using CLI;
 using g4gui.Models;
-using g4gui.Views;
 using g4gui.WpfInfrastructure.Converters;
 using Prism.Mvvm;
 using System.ComponentModel;
@@ -9,7 +8,7 @@ namespace g4gui.ViewModels
 {
     /// <summary>
     /// One presenter button (or two-button chord) and its gesture. A change of its tap or hold
-    /// action, or of a custom key, is raised as PresenterGestureChanged with the changed action.
+    /// action is raised as PresenterGestureChanged with the changed action.
     /// </summary>
     public class PresenterButtonViewModel : BindableBase
     {
@@ -29,18 +28,12 @@ namespace g4gui.ViewModels
 
         public PresenterGesture Gesture { get; } = new PresenterGesture();
 
-        /// <summary>
-        /// Picks the custom key of the action given as parameter.
-        /// </summary>
-        public RelayCommand CustomKeyCommand { get; }
-
         public PresenterButtonViewModel()
         {
             foreach (OutputAction action in Gesture.ActionsArray)
             {
                 action.PropertyChanged += Action_PropertyChanged;
             }
-            CustomKeyCommand = new RelayCommand(PickCustomKey);
         }
 
         private void Action_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -54,17 +47,6 @@ namespace g4gui.ViewModels
                 Gesture.m_PresenterHolds = PresenterHoldConverter.LookupHoldAction((Configuration.eActions)action.ActionIdx);
             }
             PresenterGestureChanged?.Invoke(this, new PresenterGesture.PresenterGestureChangedEventArgs(action));
-        }
-
-        private void PickCustomKey(object parameter)
-        {
-            OutputAction picked = new HotkeyWindow().GetOutputAction((OutputAction)parameter);
-            if (picked != null)
-            {
-                // The key text is shown through the gesture, which is the same object.
-                RaisePropertyChanged(nameof(Gesture));
-                PresenterGestureChanged?.Invoke(this, new PresenterGesture.PresenterGestureChangedEventArgs(picked));
-            }
         }
     }
 }

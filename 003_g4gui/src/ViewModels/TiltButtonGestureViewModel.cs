@@ -30,6 +30,11 @@ namespace g4gui.ViewModels
         public RelayCommand LinkCommand { get { return _LinkCommand; } }
 
         /// <summary>
+        /// Picks, with the HotkeyWindow, the custom key of the action given as parameter.
+        /// </summary>
+        public RelayCommand CustomKeyCommand { get; }
+
+        /// <summary>
         /// The command parameter must be a boxed eHelpItems. The two gesture items flip their
         /// direction's link, and any other item is ignored.
         /// </summary>
@@ -66,6 +71,7 @@ namespace g4gui.ViewModels
             // Any change on the vertical gesture refreshes every binding on this view model.
             VertGesture.PropertyChanged += VertGesture_PropertyChanged;
             _LinkCommand = new RelayCommand((obj) => Action1(obj));
+            CustomKeyCommand = new RelayCommand(PickCustomKey);
             // These self-assignments run the setters, which read the current OpMode, write it
             // back, and set the link icon to match. Without them both icons start null.
             IsVertBidir = IsVertBidir;
@@ -77,6 +83,13 @@ namespace g4gui.ViewModels
         {
             // A null property name tells WPF that all properties changed.
             RaisePropertyChanged(null);
+        }
+
+        private void PickCustomKey(object parameter)
+        {
+            // The key is set on the action itself, so the key texts are read again.
+            if (new HotkeyWindow().GetOutputAction((OutputAction)parameter) != null)
+                RaisePropertyChanged(null);
         }
 
         void Update()
