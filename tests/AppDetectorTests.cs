@@ -107,6 +107,37 @@ namespace Tests
         }
 
         [Fact]
+        public void HandlerMayRegisterAnItemWhileThePollRaisesEvents()
+        {
+            DetectionParameters first = Item("Report");
+            DetectionParameters second = Item("Summary");
+            AppDetection.ApplicationStateChangedEventHandler handler = (sender, e) => { if (e.item == first) _Fixture.Detector.RegisterDetectionItem(second); };
+            _Fixture.Detector.ApplicationStateChanged += handler;
+            _Fixture.SetForeground("Report Summary");
+            _Fixture.Detector.RegisterDetectionItem(first);
+
+            Assert.Equal(ProcessState.eProcessStarted, _Fixture.WaitFor(first, 0));
+            _Fixture.Detector.ApplicationStateChanged -= handler;
+            Assert.Equal(ProcessState.eProcessStarted, _Fixture.WaitFor(second, 0));
+        }
+
+        [Fact]
+        public void ItemIsDetectedWithNoHandlerSubscribed()
+        {
+            AppDetection detector = new AppDetection();
+            DetectionParameters item = Item("Doc");
+            try
+            {
+                detector.FindDetectionItem(item, "Doc 1", "reader");
+                Assert.Equal(DetectionParameters.eState.eForeground, item.State);
+            }
+            finally
+            {
+                detector.Shutdown();
+            }
+        }
+
+        [Fact]
         public void TitleMatchIsExactOrContains()
         {
             Assert.True(Item("Notepad", partial: false).IsTitleMatch("Notepad"));

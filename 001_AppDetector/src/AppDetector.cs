@@ -86,7 +86,7 @@ namespace AppDetector
                 string fgTitle = GetForegroundTitleText();
                 string procName = GetProcessName(GetForegroundWindow());
 
-                foreach (DetectionParameters item in detectionList)
+                foreach (DetectionParameters item in detectionList.ToList())
                     FindDetectionItem(item, fgTitle, procName);
 
                 ListAccess.ReleaseMutex();
@@ -218,7 +218,7 @@ namespace AppDetector
             ListAccess.WaitOne();
             // This is a substring test, so registering "Note" also removes an entry titled
             // "Notepad".
-            detectionList.RemoveAll(i => i.MainWindowTitle.Contains(item.MainWindowTitle));
+            detectionList.RemoveAll(i => i.MainWindowTitle != null && item.MainWindowTitle != null && i.MainWindowTitle.Contains(item.MainWindowTitle));
             ListAccess.ReleaseMutex();
         }
 
@@ -247,7 +247,7 @@ namespace AppDetector
                             // whether that process is still running.
                             item.ProcessName = procName;
                             item.State = DetectionParameters.eState.eForeground;
-                            ApplicationStateChanged(this, new AppStateChangedEventArgs(item, ProcessState.eProcessStarted));
+                            ApplicationStateChanged?.Invoke(this, new AppStateChangedEventArgs(item, ProcessState.eProcessStarted));
                         }
                     }
                     break;
@@ -258,14 +258,14 @@ namespace AppDetector
                         item.State = DetectionParameters.eState.eInactive;
                         // The event is raised before ProcessName is cleared, so handlers still see
                         // which process stopped.
-                        ApplicationStateChanged(this, new AppStateChangedEventArgs(item, ProcessState.eProcessStopped));
+                        ApplicationStateChanged?.Invoke(this, new AppStateChangedEventArgs(item, ProcessState.eProcessStopped));
                         item.ProcessName = null;
                     }
 
-                    if(item.IsTitleMatch(titleText))
+                    else if(item.IsTitleMatch(titleText))
                     {
                         item.State = DetectionParameters.eState.eForeground;
-                        ApplicationStateChanged(this, new AppStateChangedEventArgs(item, ProcessState.eProcessGotFocus));
+                        ApplicationStateChanged?.Invoke(this, new AppStateChangedEventArgs(item, ProcessState.eProcessGotFocus));
                     }
                     break;
 
@@ -275,7 +275,7 @@ namespace AppDetector
                     if (!item.IsTitleMatch(titleText))
                     {
                         item.State = DetectionParameters.eState.eRunning;
-                        ApplicationStateChanged(this, new AppStateChangedEventArgs(item, ProcessState.eProcessLostFocus));
+                        ApplicationStateChanged?.Invoke(this, new AppStateChangedEventArgs(item, ProcessState.eProcessLostFocus));
                     }
                     break;
             }
@@ -331,10 +331,10 @@ namespace AppDetector
             Process[] processes = Process.GetProcessesByName(filepath.Substring(index + 1, lastIndex - index));
             // Only the full path of the main module decides a path match, since several
             // executables can share one process name.
-            Process theProc = processes.FirstOrDefault(process => process?.MainModule?.FileName == filepath);
+            Process theProc = matchPath ? processes.FirstOrDefault(process => IsProcessOnThisSession(process) && process?.MainModule?.FileName == filepath) : null;
             if (matchPath)
             {
-                if (theProc != null && IsProcessOnThisSession(theProc))
+                if (theProc != null)
                 {
                     return true;
                 }
