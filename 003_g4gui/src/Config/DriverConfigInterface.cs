@@ -36,6 +36,9 @@ namespace g4gui.Config
                 cfg = tomlConfigurationFile.ParseClass<DriverConfig>( filePath );
             }
             catch( Exception ) {
+                // A file that can't be read is kept beside, as .bak, before the defaults are saved.
+                if( System.IO.File.Exists( filePath ) )
+                    System.IO.File.Copy( filePath, filePath + ".bak", true );
                 cfg = new DriverConfig();
             }
 

@@ -58,7 +58,7 @@ namespace g4gui.Models
         /// <summary>
         /// HID usage to WPF key, numbered as CustomKeyToStringConverter's table. Each key stands
         /// once, so the table can be inverted: the table's second OemTilde (50, the non-US hash)
-        /// and second OemPlus (102) are left out.
+        /// and second OemPlus (103) are left out.
         /// </summary>
         public static readonly Dictionary<int, Key> HidToKey = new Dictionary<int, Key>()
         {
@@ -81,10 +81,10 @@ namespace g4gui.Models
             { 85, Key.Multiply }, { 86, Key.Subtract }, { 87, Key.Add }, { 88, Key.Separator }, { 89, Key.NumPad1 },
             { 90, Key.NumPad2 }, { 91, Key.NumPad3 }, { 92, Key.NumPad4 }, { 93, Key.NumPad5 }, { 94, Key.NumPad6 },
             { 95, Key.NumPad7 }, { 96, Key.NumPad8 }, { 97, Key.NumPad9 }, { 98, Key.NumPad0 }, { 99, Key.Decimal },
-            { 100, Key.OemBackslash }, { 101, Key.Apps }, { 103, Key.F13 }, { 104, Key.F14 }, { 105, Key.F15 },
-            { 106, Key.F16 }, { 107, Key.F17 }, { 108, Key.F18 }, { 109, Key.F19 }, { 110, Key.F20 },
-            { 111, Key.F21 }, { 112, Key.F22 }, { 113, Key.F23 }, { 114, Key.F24 }, { 115, Key.Execute },
-            { 116, Key.Help }, { 117, Key.LeftAlt }, { 118, Key.Select }, { 119, Key.BrowserStop }, { 127, Key.VolumeMute },
+            { 100, Key.OemBackslash }, { 101, Key.Apps }, { 104, Key.F13 }, { 105, Key.F14 }, { 106, Key.F15 },
+            { 107, Key.F16 }, { 108, Key.F17 }, { 109, Key.F18 }, { 110, Key.F19 }, { 111, Key.F20 },
+            { 112, Key.F21 }, { 113, Key.F22 }, { 114, Key.F23 }, { 115, Key.F24 }, { 116, Key.Execute },
+            { 117, Key.Help }, { 118, Key.LeftAlt }, { 119, Key.Select }, { 120, Key.BrowserStop }, { 127, Key.VolumeMute },
             { 128, Key.VolumeUp }, { 129, Key.VolumeDown },
         };
     }

@@ -139,9 +139,8 @@ namespace g4gui.UIPrimatives
             double duration = (Math.Abs(from - to)/359.999)*500.0; // 1/2 second at full range.
             var rtn = new DoubleAnimation(from, StartAngle + newArcLength, TimeSpan.FromMilliseconds(duration > 0.0 ? duration : 10.0));
             // "from" reads EndAngle's current animated value, so a new animation picks up from
-            // wherever the previous one has reached. Compose keeps that earlier animation in the
-            // chain.
-            pBar.BeginAnimation(EndAngleProperty, rtn, HandoffBehavior.Compose);
+            // wherever the previous one has reached, and replaces it.
+            pBar.BeginAnimation(EndAngleProperty, rtn, HandoffBehavior.SnapshotAndReplace);
         }
 
         private void CircularProgressBar_SizeChanged(object sender, SizeChangedEventArgs e)

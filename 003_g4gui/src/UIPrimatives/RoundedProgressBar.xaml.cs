@@ -7,7 +7,7 @@ namespace g4gui.UIPrimatives
     public class RoundedProgressBar : ProgressBar
     {
         public static readonly DependencyProperty TrackProperty =
-            DependencyProperty.Register("TrackProperty", typeof (Rect), typeof (RoundedProgressBar),
+            DependencyProperty.Register("Track", typeof (Rect), typeof (RoundedProgressBar),
                                         new PropertyMetadata(new Rect()));
 
         public static readonly DependencyProperty ProgressProperty =
@@ -47,6 +47,12 @@ namespace g4gui.UIPrimatives
 
         private void RoundedProgressBar_ValueChanged(object sender, RoutedPropertyChangedEventArgs<Double> e)
         {
+            UpdateBar();
+        }
+
+        protected override void OnMaximumChanged(double oldMaximum, double newMaximum)
+        {
+            base.OnMaximumChanged(oldMaximum, newMaximum);
             UpdateBar();
         }
 

@@ -295,7 +295,7 @@ namespace g4gui.ViewModels
         {
             get
             {
-                bool validName = ValidateDisplayName(DisplayName);
+                bool validName = DisplayName == null || ValidateDisplayName(DisplayName);
 
                 if(!validName)
                 { return "Invalid char"; }
@@ -524,7 +524,7 @@ namespace g4gui.ViewModels
 
             CreateScriptFileFromScriptContents(scriptContents, fileName);
 
-            CustomWheelEntryViewModel entry = new CustomWheelEntryViewModel(DisplayName, fileName, Label, DisplayStrings.CustomLabel);
+            CustomWheelEntryViewModel entry = new CustomWheelEntryViewModel(name, fileName, Label, DisplayStrings.CustomLabel);
             CustomEntries.Add(entry);
 
             // Going through the setter loads and shows the new entry.

@@ -261,6 +261,7 @@ namespace g4gui.ViewModels
                     BatteryIconVisibility = Visibility.Collapsed;
                     BatteryIcon = '-';
                     BatteryIconColour = Application.Current.Resources["Black"];
+                    RaisePropertyChanged(null);
                 }
             }
             // ConnectionState and BatteryLevel read through to DeviceModel, so the original name

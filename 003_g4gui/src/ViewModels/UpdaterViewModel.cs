@@ -128,6 +128,12 @@ namespace g4gui.ViewModels
 
         private void AutoUpdater_OnDriverFileDownloaded(object o, AsyncCompletedEventArgs e)
         {
+            // A failed or cancelled download shows its error and leaves the upgrade disabled.
+            if (e.Error != null)
+            {
+                StatusText = g4gui.Resources.DisplayStrings.ErrorOccuredLabel.Replace("<err>", "\n" + e.Error.Message);
+                return;
+            }
             IsUpdateReady = true;
             StatusText = g4gui.Resources.DisplayStrings.DownloadCompleteLabel;
             string status = StatusText as string;

@@ -40,12 +40,13 @@ namespace g4gui.Views
             desktopPresenterViewModel = desktopPresentervm;
             DataContext = desktopPresenterViewModel;
 
-            // Fires every 1000 ms for as long as the timer runs.
+            // Fires every 1000 ms until the window closes.
             System.Timers.Timer t = new System.Timers.Timer();
             t.Interval = 1000;
             t.Elapsed += Topmost_Elapsed;
 
             t.Start();
+            Closed += (sender, e) => t.Dispose();
 
 
             // Only direct Button children of m_MirrorControls get the right-click handler; buttons

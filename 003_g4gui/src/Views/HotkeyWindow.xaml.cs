@@ -66,7 +66,8 @@ namespace g4gui.Views
             
             temphk.Modifiers = Hotkey.GetModifiers(initial.CustomMod);
             OutputKey = temphk;
-            ShowDialog();
+            if (ShowDialog() != true)
+                OutputKey = TempHotkey;
            
 
             // Dictionary of type.cs <Key, Int> for convering keys to HID Keys
@@ -101,7 +102,7 @@ namespace g4gui.Views
         private void Button_OkClick(object sender, RoutedEventArgs e)
         {
             OutputKey = HotKeyControl.Hotkey;
-            Close();
+            DialogResult = true;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace g4gui.WpfInfrastructure.Converters
         public static Dictionary<CLI.Configuration.eActions, Unidirectional> DirectionalLookup = new Dictionary<CLI.Configuration.eActions, Unidirectional>()
         {
             { CLI.Configuration.eActions.NOTHING, Unidirectional.NO_ACTION },
-            { CLI.Configuration.eActions.RMB, Unidirectional.CUSTOM },
+            { CLI.Configuration.eActions.CUSTOM_REMAP, Unidirectional.CUSTOM },
             { CLI.Configuration.eActions.DPI_SWITCH, Unidirectional.DPI_SWITCH },
             { CLI.Configuration.eActions.SCROLL_HIDDEN_LINK, Unidirectional.SCROLL_LEFT },
             { CLI.Configuration.eActions.SCROLL_HIDDEN_RLINK, Unidirectional.SCROLL_RIGHT},

@@ -126,6 +126,7 @@ namespace g4gui.WpfInfrastructure.Converters
 
             (int)Key.OemBackslash,
             (int)Key.Apps, //Key.Applications
+            0, //Key.Power
             (int)Key.OemPlus, //Key.KP_EQUALS
             (int)Key.F13,
             (int)Key.F14,
@@ -145,7 +146,6 @@ namespace g4gui.WpfInfrastructure.Converters
             (int)Key.LeftAlt,
             (int)Key.Select,
             (int)Key.BrowserStop,
-            0,
             0,
             0,
             0,

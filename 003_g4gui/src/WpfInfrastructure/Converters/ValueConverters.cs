@@ -82,9 +82,8 @@ namespace g4gui.WpfInfrastructure.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            int trueVal = (this.ShouldInvert ? 0 : 1);
-            // object.Equals compares against a boxed int, so only an int 1 (or 0 when inverted)
-            // maps back to 1. Everything else maps to -1.
+            bool trueVal = !this.ShouldInvert;
+            // true (or false when inverted) maps back to 1. Everything else maps to -1.
             return (object.Equals(value, trueVal)) ? 1 : -1;
         }
     }
@@ -303,8 +302,9 @@ namespace g4gui.WpfInfrastructure.Converters
 
         public object ConvertBack (object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // Returns the parameter object unchanged whatever value is, without parsing it to int.
-            return parameter;
+            // A checked button returns the parameter object unchanged, without parsing it to int; an
+            // unchecked one leaves the source alone.
+            return (bool)value ? parameter : Binding.DoNothing;
         }
     }
 
