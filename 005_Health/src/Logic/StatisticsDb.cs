@@ -95,8 +95,9 @@ namespace Health.Logic
                 command.Parameters.AddWithValue("@tStamp", dtString);
                 command.ExecuteNonQuery();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Log.Error(ex.Message);
             }
         }
 

@@ -22,7 +22,9 @@ namespace Health.Views
             notifier.BalloonTipIcon = ToolTipIcon.Info;
             notifier.Visible = true;
             notifier.ShowBalloonTip(8000);
-            notifier.Visible = false;
+            // The icon stays until its balloon is closed or clicked, then goes with its handle.
+            notifier.BalloonTipClosed += (sender, e) => notifier.Dispose();
+            notifier.BalloonTipClicked += (sender, e) => notifier.Dispose();
         }
     }
 }
