@@ -32,6 +32,10 @@ namespace RadialMenu
 			if (startAngle < endAngle) {
 				sweepDirection = SweepDirection.Clockwise;
 			}
+			// A whole turn would end its arc where it starts, which draws nothing, so it stops
+			// just short.
+			if (Math.Abs(endAngle - startAngle) >= 360)
+				endAngle -= Math.Sign(endAngle - startAngle) * 0.01;
 			StartAngle = startAngle;
 			EndAngle = endAngle;
 		}

@@ -213,7 +213,7 @@ namespace RadialMenu
             }
 
             // Negative counts are clamped to 0. Elements are rebuilt before the change is raised,
-            // so listeners redraw from the new list.
+            // even for the same count, so listeners redraw from the new list.
             set
             {
                 if (value < 0)
@@ -221,7 +221,8 @@ namespace RadialMenu
 
 
                 UpdateElementCount(value);
-                SetProperty(ref _elementCount, value);
+                _elementCount = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -297,9 +298,12 @@ namespace RadialMenu
 
         private void MenuControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (menuViewModel != null)
+                menuViewModel.PropertyChanged -= MenuViewModel_PropertyChanged;
             menuViewModel = (MenuViewModel)DataContext;
 
-            menuViewModel.PropertyChanged += MenuViewModel_PropertyChanged;
+            if (menuViewModel != null)
+                menuViewModel.PropertyChanged += MenuViewModel_PropertyChanged;
         }
 
         /// <summary>
