@@ -11,10 +11,12 @@ namespace Tests
         [Fact]
         public void ParseCountsPairsSplitOnlyOnSpacedEqualsAndKeepsLastValue()
         {
-            string path = WriteFile("a.ini", "[section]\nname = first\nplain=skipped\nkey =skipped\nname = last\nempty = \nx = y = z\nsize = 10\n");
+            string text = "[section]\nname = first\nplain=skipped\nkey =skipped\nname = last\nempty = \nx = y = z\nsize = 10\n";
+            string path = WriteFile("a.ini", text);
             IniConfigFile ini = new IniConfigFile();
 
             Assert.Equal(2, ini.Parse(path));
+            Assert.Equal(text, File.ReadAllText(path));
             Assert.Equal("last", ini.Values["name"]);
             Assert.Equal("10", ini.Values["size"]);
             Assert.Equal(8, ini.Data.Count);
@@ -40,6 +42,7 @@ namespace Tests
 
             Assert.Equal(1, ini.Parse(path, defaults));
             Assert.Equal("mode = default", File.ReadAllText(path).Trim());
+            Assert.Equal(0, new IniConfigFile().Parse(Path.Combine(Folder, "other.ini")));
         }
 
         [Fact]

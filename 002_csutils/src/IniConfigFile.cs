@@ -74,10 +74,12 @@ namespace csutils
                 // missing, which sends control to the fallback below.
                 _stream = new FileStream(path, FileMode.Open);
             } catch (System.IO.IOException) {
-                // With no defaultConfig, _stream stays null and the StreamReader constructor below
-                // throws ArgumentNullException.
+                // With no defaultConfig, nothing is parsed and 0 is returned.
                 if (defaultConfig != null) {
                     _stream = defaultConfig;
+                }
+                else {
+                    return 0;
                 }
             }
             // Disposing this reader also closes _stream, including a caller-supplied defaultConfig
@@ -117,8 +119,9 @@ namespace csutils
                 }
             }
 
-            // NOTE: Note, that we are Saving after every parse operation, this is to ensure that all config options are written and up to date
-            Save(path);
+            // NOTE: Note, that we are Saving after a parse of the default config, this is to ensure that all config options are written and up to date; a file read from path is left as it is, comments and sections included
+            if (_stream == defaultConfig)
+                Save(path);
             _stream.Dispose();
             // Counts all accumulated pairs, not only those read from this file; an empty file with
             // no earlier parse returns 0.
