@@ -109,7 +109,7 @@ namespace AppDetector
                     return p.ProcessName;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -228,20 +228,20 @@ namespace AppDetector
             switch(item.State)
             {
                 case DetectionParameters.eState.eInactive:
-                    bool search = false;
+                    bool found = false;
                     //Search for a forground window containing a title text match
                     if(item.IsTitleMatch(titleText))
                     {
                         //Ignore explorer processes
                         if (item.ProcessName == null && procName != "explorer")
-                            search = true;
+                            found = true;
 
                         // An item with a process name matches only when the foreground process has
                         // exactly that name.
                         if (procName == item.ProcessName)
-                            search = true;
+                            found = true;
 
-                        if (search)
+                        if (found)
                         {
                             // The foreground process name is stored so that later polls can check
                             // whether that process is still running.
