@@ -89,7 +89,7 @@ namespace csutils
                 string line;
                 while ((line = fs.ReadLine()) != null) // For Each Line in StreamReader
                 {
-                    Data.Add((object)line); // Store each Line in the Data List
+                    Data.Add(line); // Store each Line in the Data List
                 }
             }
 
