@@ -355,7 +355,7 @@ namespace RadialMenu
                 if (child.Data.FillContains(pt))
                 {
                     var nvm = (ElementViewModel)child.Tag;
-                    Console.WriteLine(String.Format("Tag:{0}", ((ElementViewModel)(child.Tag)).Sequence));
+                    Console.WriteLine(String.Format("Tag:{0}", nvm.Sequence));
                     nvm.FillBrush = Brushes.Black;
                     hit = nvm;
                     break;

@@ -44,9 +44,9 @@ namespace RadialMenu.Resources
         protected override HitTestResult HitTestCore(PointHitTestParameters hitTestParameters)
         {
             var point = hitTestParameters.HitPoint;
-            HitTestResult hmm = VisualTreeHelper.HitTest((Path)this.Template.FindName("pth", this), point);
-            Console.WriteLine(String.Format("Hit Test2:: Point={0},{1} , {2}: {3}", point.X, point.Y, this.Element.Sequence, hmm));
-            return hmm;
+            HitTestResult result = VisualTreeHelper.HitTest((Path)this.Template.FindName("pth", this), point);
+            Console.WriteLine(String.Format("Hit Test2:: Point={0},{1} , {2}: {3}", point.X, point.Y, this.Element.Sequence, result));
+            return result;
         }
     }
 }
