@@ -129,11 +129,11 @@ namespace Health.Logic
             {
                 timerModel.GroomCompareTime();
 
-                var tstart = (timerModel.Tstart); 
+                var tstart = timerModel.Tstart;
                 // Active seconds since the window start.
-                var activeChunks =  db.ActiveCount(tstart) * ActivityStep;
+                var activeSeconds =  db.ActiveCount(tstart) * ActivityStep;
                 var tEnd = TimeUtils.Now();
-                if (activeChunks >= SignificantActivityThreshold)
+                if (activeSeconds >= SignificantActivityThreshold)
                 {
                     // When there is enough activity, rest is counted from the start of the first
                     // run of two consecutive active slices, else from now.
@@ -144,14 +144,14 @@ namespace Health.Logic
                     }
                 }
               
-                timerModel.ActiveTime = activeChunks;
+                timerModel.ActiveTime = activeSeconds;
                 timerModel.RestTime = db.RestCount(tEnd) * ActivityStep;
 
                 var restOffset = timerModel.RestTime;
 
                 // Once active seconds reach the interval, the window restarts whatever the enabled
                 // state, so time counts anew.
-                if (activeChunks >= timerModel.Interval.Timeout)
+                if (activeSeconds >= timerModel.Interval.Timeout)
                 {
                     timerModel.Tstart = TimeUtils.Now();
                     HealthTimerArgs args = new HealthTimerArgs(timerModel, restOffset);
@@ -184,7 +184,7 @@ namespace Health.Logic
             {
                 var chunk = new UsageChunk();
                 // A slice is active only if input was seen within the last ten seconds.
-                if ((clock.Elapsed - lastActivity).TotalSeconds > 10)
+                if ((clock.Elapsed - lastActivity).TotalSeconds > ActivityStep)
                 {
                     chunk.IsRest = true;
                 }
@@ -210,7 +210,7 @@ namespace Health.Logic
         {
             // lastActivity only moves once more than ten seconds have passed since the last
             // accepted input.
-            if ((clock.Elapsed - lastActivity).TotalSeconds > 10)
+            if ((clock.Elapsed - lastActivity).TotalSeconds > ActivityStep)
             {
                 lastActivity = clock.Elapsed; 
             }
@@ -218,7 +218,7 @@ namespace Health.Logic
 
         private void LowLevelHooks_OnMouse(object sender, MouseHookArgs e)
         {
-            if ((clock.Elapsed - lastActivity).TotalSeconds > 10)
+            if ((clock.Elapsed - lastActivity).TotalSeconds > ActivityStep)
             {
                 lastActivity = clock.Elapsed;
             }

@@ -31,11 +31,11 @@ namespace Health.Logic
             PruneDatabase();
         }
 
-        string GetDateTimeStringUniversal(DateTime dtConvert)
+        string GetDateTimeString(DateTime dtConvert)
         {
            // A fixed, sortable text form, so the string comparisons in the queries follow time
            // order.
-           return dtConvert.ToString("yyyy-MM-dd HH:mm:ss", culture);
+           return dtConvert.ToString(TimeUtils.TimeFormat, culture);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Health.Logic
             try
             {
 
-                var dtString = GetDateTimeStringUniversal(chunk.TStamp);
+                var dtString = GetDateTimeString(chunk.TStamp);
                 var command =
                     new SQLiteCommand(
                         "INSERT into UsageChunks (IsRest, TStamp) " +
@@ -106,8 +106,8 @@ namespace Health.Logic
         /// </summary>
         public int RestCount(DateTime since)
         {
-            var dtString = GetDateTimeStringUniversal(since);
-            var tEnd = GetDateTimeStringUniversal(TimeUtils.Now());
+            var dtString = GetDateTimeString(since);
+            var tEnd = GetDateTimeString(TimeUtils.Now());
             var command =
                 new SQLiteCommand(
                     "SELECT COUNT(*) FROM UsageChunks WHERE " +
@@ -116,14 +116,13 @@ namespace Health.Logic
             command.Parameters.AddWithValue("@since", dtString);
             command.Parameters.AddWithValue("@end", tEnd);
 
-            var result = Convert.ToInt32(command.ExecuteScalar());
-            return result;
+            return Convert.ToInt32(command.ExecuteScalar());
         }
 
         public int ActiveCount(DateTime since)
         {
-            var dtString = GetDateTimeStringUniversal(since);
-            var tEnd = GetDateTimeStringUniversal(TimeUtils.Now());
+            var dtString = GetDateTimeString(since);
+            var tEnd = GetDateTimeString(TimeUtils.Now());
             var command =
                 new SQLiteCommand(
                     "SELECT COUNT(*) from UsageChunks WHERE TStamp > @since AND Tstamp <= @end AND IsRest = 0",
@@ -140,7 +139,7 @@ namespace Health.Logic
         /// or offset is zero.
         /// </summary>
         public DateTime GetActivityIndexOffset(DateTime since, int offset)
-        { var dtString = GetDateTimeStringUniversal(since);
+        { var dtString = GetDateTimeString(since);
             var command =
                 new SQLiteCommand(
                     @"select * from UsageChunks
@@ -174,8 +173,8 @@ namespace Health.Logic
         /// </summary>
         public DateTime GetTime_FromLastMovement(DateTime since, int span)
         {
-            var dtString = GetDateTimeStringUniversal(since);
-            var tEnd = GetDateTimeStringUniversal(TimeUtils.Now());
+            var dtString = GetDateTimeString(since);
+            var tEnd = GetDateTimeString(TimeUtils.Now());
             var command =
                 new SQLiteCommand(
                     @"select rowid, * from UsageChunks
@@ -198,7 +197,7 @@ namespace Health.Logic
                     DateTime tReturn;
 
                     int activeIndex = 0;
-                    int lastAciveIndex = 0;
+                    int lastActiveIndex = 0;
                     int consecutiveActive = 0;
                     bool firstRead = true;
 
@@ -219,11 +218,11 @@ namespace Health.Logic
                             else
                             {
                                 tReturn = TimeUtils.Parse(s);
-                                lastAciveIndex = activeIndex;
+                                lastActiveIndex = activeIndex;
                                 activeIndex = Convert.ToInt32(reader["ROWID"].ToString());
                                 // Adjacent row ids mean no rest slice was stored between the two
                                 // active ones.
-                                if (activeIndex == (lastAciveIndex + 1))
+                                if (activeIndex == (lastActiveIndex + 1))
                                 {
                                     consecutiveActive++;
                                 }
@@ -251,7 +250,7 @@ namespace Health.Logic
         {
             // Slices stamped in the future, such as after the clock is set back, are dropped
             // first.
-            var tStamp = GetDateTimeStringUniversal(TimeUtils.Now());
+            var tStamp = GetDateTimeString(TimeUtils.Now());
             var command =
                 new SQLiteCommand(@"Delete from UsageChunks WHERE TStamp > @tStamp", m_dbConnection);
             command.Parameters.AddWithValue("@tStamp", tStamp);
@@ -259,7 +258,7 @@ namespace Health.Logic
 
             // Only the last seven days are kept; VACUUM then shrinks the file.
             var oldDate = TimeUtils.Now() - TimeSpan.FromDays(7);
-            var oldDateString = GetDateTimeStringUniversal(oldDate);
+            var oldDateString = GetDateTimeString(oldDate);
             command = new SQLiteCommand(@"Delete from UsageChunks WHERE TStamp < @oldDate", m_dbConnection);
             command.Parameters.AddWithValue("@oldDate", oldDateString);
             reader = command.ExecuteReader();

@@ -27,10 +27,10 @@ namespace Health.ViewModels
         public eTimers Id { get; set; }
         public BreakPopupViewModel Popup { get; set; }  
         /// <summary>
-        /// The counts from db are multiplied by 10, so each counted entry stands for 10 seconds.
+        /// The counts from db are multiplied by the slice length, so each counted entry stands for 10 seconds.
         /// </summary>
-        public double ElapsedInterval => Logic.HealthLogic.db.ActiveCount(BreakTimer.Tstart) * 10;
-        public double ElapsedRest => Logic.HealthLogic.db.RestCount(BreakTimer.Tstart) * 10;
+        public double ElapsedInterval => Logic.HealthLogic.db.ActiveCount(BreakTimer.Tstart) * Logic.HealthLogic.ActivityStep;
+        public double ElapsedRest => Logic.HealthLogic.db.RestCount(BreakTimer.Tstart) * Logic.HealthLogic.ActivityStep;
 
         /// <summary>
         /// The setter ignores its value and only raises a change, so assigning the property to
@@ -113,7 +113,7 @@ namespace Health.ViewModels
             }
             set
             {
-                BreakTimer.IsEnabled = value == 0 ? false : true;
+                BreakTimer.IsEnabled = value != 0;
 
                 RaisePropertyChanged("StateIndex");
             }

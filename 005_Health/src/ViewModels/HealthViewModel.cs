@@ -76,7 +76,7 @@ namespace Health.ViewModels
             }
 
             // The rest-break interval is shown without seconds.
-            breakTimers[1].ShowIntervalSeconds = false;
+            breakTimers[(int)eTimers.RESTBREAK].ShowIntervalSeconds = false;
 
             // The daily limit has no rest duration and is flagged as the daily limit.
             breakTimers[(int)eTimers.DAILYLIMIT].HasDuration = false;
