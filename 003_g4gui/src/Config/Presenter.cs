@@ -16,11 +16,11 @@ namespace g4gui.Config
                 var screenConfig = Screen.PrimaryScreen;
                 // Integer division truncates first: 1920x1080 at ratio 1.5 gives X 6, Y 42, Width
                 // 832, Height 468.
-                var multiplier1 = screenConfig.Bounds.Width / 192;
-                var multiplier2 = screenConfig.Bounds.Height / 17;
+                var left = screenConfig.Bounds.Width / 192;
+                var top = screenConfig.Bounds.Height / 17;
                 // divide this as X and Y are drawn in XML coords and not pixels
-                X = (int)(multiplier1 / dpiRatio);
-                Y = (int)(multiplier2 / dpiRatio);
+                X = (int)(left / dpiRatio);
+                Y = (int)(top / dpiRatio);
                 Width = (int)((screenConfig.Bounds.Width * 65 / 100) / dpiRatio);
                 Height = (int)((screenConfig.Bounds.Height * 65 / 100) / dpiRatio);
             }

@@ -164,8 +164,6 @@ namespace g4gui.ViewModels
 
         public bool IsValidName(string name)
         {
-            bool result = true;
-            
             //short-circuit if null/empty
             if(name == null)
             { return false; }
@@ -349,7 +347,7 @@ namespace g4gui.ViewModels
                     return InstalledApps.IndexOf(app);
                 }
             }
-            catch(Exception e)
+            catch(Exception)
             { return -1; }
 
             return -1;
@@ -390,7 +388,7 @@ namespace g4gui.ViewModels
 
                 if (File.Exists(path))
                 {
-                    ScriptContent = File.ReadAllText(MacroEntry.kScriptSearchFolder + SelectedEntry.ScriptPath);
+                    ScriptContent = File.ReadAllText(path);
                     // Set before AppLaunchPath, so UpdateScriptContent works against the loaded
                     // entry's page.
                     FunctionPage = SelectedEntry.GetFunctionType();
@@ -467,7 +465,7 @@ namespace g4gui.ViewModels
                     ScriptContent = File.ReadAllText(MacroEntry.kScriptSearchFolder + SelectedEntry.ScriptPath);
                     FunctionPage = SelectedEntry.GetFunctionType();
                 }
-                catch(Exception E)
+                catch(Exception)
                 {
                     //current selectedindex does not exist. Probably because of delete operation
                 }
@@ -517,14 +515,14 @@ namespace g4gui.ViewModels
         public void AddNewFunction(string name)
         {
             string fileName = name + ".txt";
-            int Label = FunctionPage == 0 ? 59237 : 59222;
+            int icon = FunctionPage == 0 ? 59237 : 59222;
             // A new app script holds the prefix with an empty path, so GetAppExecFromScript
             // returns "" rather than null for it.
             string scriptContents = FunctionPage == 0 ? "" : "AppExec ";
 
             CreateScriptFileFromScriptContents(scriptContents, fileName);
 
-            CustomWheelEntryViewModel entry = new CustomWheelEntryViewModel(name, fileName, Label, DisplayStrings.CustomLabel);
+            CustomWheelEntryViewModel entry = new CustomWheelEntryViewModel(name, fileName, icon, DisplayStrings.CustomLabel);
             CustomEntries.Add(entry);
 
             // Going through the setter loads and shows the new entry.
@@ -551,9 +549,9 @@ namespace g4gui.ViewModels
             string fileName = DisplayName + ".txt";
             CreateScriptFileFromScriptContents(ScriptContent, fileName);
           
-            int Label = FunctionPage == 0 ? 59237 : 59222;
+            int icon = FunctionPage == 0 ? 59237 : 59222;
 
-            CustomWheelEntryViewModel entry = new CustomWheelEntryViewModel(DisplayName, fileName, Label, DisplayStrings.CustomLabel);
+            CustomWheelEntryViewModel entry = new CustomWheelEntryViewModel(DisplayName, fileName, icon, DisplayStrings.CustomLabel);
 
             int keepIndex = SelectedIndex;
             // Assigning SelectedIndex again runs its setter even when the value is unchanged. That

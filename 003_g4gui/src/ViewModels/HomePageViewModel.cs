@@ -63,14 +63,13 @@ namespace g4gui.ViewModels
     {
       mainWindowViewModel = viewModel;
 
-      _ButtonCmd = new RelayCommand(Action1);
+      _ButtonCmd = new RelayCommand(OpenPage);
     }
 
-    private void Action1(object obj)
+    private void OpenPage(object obj)
     {
-      var parameter = MouseOverItem;
       // Matches only when the hovered item is a string. "0" and any other value do nothing.
-      switch (parameter)
+      switch (MouseOverItem)
       {
         case "1": Process.Start(new ProcessStartInfo("https://www.vendor.example/pages/getting-started-with-your-pen-grip-mouse") { UseShellExecute = true }); break;
         case "2":

@@ -32,7 +32,7 @@ namespace g4gui.ViewModels
     public class TabVisibilityViewModel : BindableBase
     {
         /// <summary>
-        /// The members are indexes into TabVisiblilties, so their order must match the tab order.
+        /// The members are indexes into TabVisibilities, so their order must match the tab order.
         /// eNum is the count (9) and not a tab.
         /// </summary>
         public enum eTabIndex : int
@@ -49,13 +49,13 @@ namespace g4gui.ViewModels
             eNum
         };
 
-        ObservableCollection<Visibility> _TabVisiblilties;
-        public ObservableCollection<Visibility> TabVisiblilties
+        ObservableCollection<Visibility> _TabVisibilities;
+        public ObservableCollection<Visibility> TabVisibilities
         {
-            get { return _TabVisiblilties; }
+            get { return _TabVisibilities; }
             set
             {
-                SetProperty(ref _TabVisiblilties, value);
+                SetProperty(ref _TabVisibilities, value);
             }
         }
 
@@ -65,11 +65,11 @@ namespace g4gui.ViewModels
         /// </summary>
         public TabVisibilityViewModel()
         {
-            TabVisiblilties = new ObservableCollection<Visibility>();
+            TabVisibilities = new ObservableCollection<Visibility>();
             // initialising all to visible, although these are likely redundant as visibilities should
             // be set correctly once connected to device.
             for (int i = 0; i < (int)eTabIndex.eNum; i++ )
-                TabVisiblilties.Add(Visibility.Visible);
+                TabVisibilities.Add(Visibility.Visible);
         }
 
         /// <summary>
@@ -79,10 +79,10 @@ namespace g4gui.ViewModels
         /// </summary>
         public void UpdateTabVisibilities(Device deviceModel)
         {
-            TabVisiblilties[(int)eTabIndex.eTiltSettingsTab] = (deviceModel.devInfo.HasTiltGestures) ? Visibility.Visible : Visibility.Collapsed;
-            TabVisiblilties[(int)eTabIndex.ePresenterTab] = (deviceModel.devInfo.HasPresenter) ? Visibility.Visible : Visibility.Collapsed;
-            TabVisiblilties[(int)eTabIndex.eWheelTab] = (deviceModel.devInfo.HasWheel) ? Visibility.Visible : Visibility.Collapsed;
-            TabVisiblilties[(int)eTabIndex.eHealthTab] = (deviceModel.devInfo.HasHealth) ? Visibility.Visible : Visibility.Collapsed;
+            TabVisibilities[(int)eTabIndex.eTiltSettingsTab] = (deviceModel.devInfo.HasTiltGestures) ? Visibility.Visible : Visibility.Collapsed;
+            TabVisibilities[(int)eTabIndex.ePresenterTab] = (deviceModel.devInfo.HasPresenter) ? Visibility.Visible : Visibility.Collapsed;
+            TabVisibilities[(int)eTabIndex.eWheelTab] = (deviceModel.devInfo.HasWheel) ? Visibility.Visible : Visibility.Collapsed;
+            TabVisibilities[(int)eTabIndex.eHealthTab] = (deviceModel.devInfo.HasHealth) ? Visibility.Visible : Visibility.Collapsed;
         }
     }
 
@@ -350,7 +350,7 @@ namespace g4gui.ViewModels
             PresenterGestureActions = new List<PresenterButtonViewModel>();
             // Six entries, one per eButtonHighlight gesture, with HighlightId equal to the list
             // index.
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < (int)eButtonHighlight.PRESENTER_GESTURE_NUM; i++)
             {
                 PresenterButtonViewModel buttonModel = new PresenterButtonViewModel();
                 buttonModel.PresenterGestureChanged += new PresenterGesture.PresenterGestureChangedEventHandler(PresenterButton_PresenterGestureChanged);
@@ -464,7 +464,7 @@ namespace g4gui.ViewModels
             }
 
             // Grab presenter hold index from retreived config
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < (int)eButtonHighlight.PRESENTER_GESTURE_NUM; i++)
             {
                 OutputAction outputAction = PresenterGestureActions[i].Gesture.ActionsArray[1];
                 CLI.Configuration.eActions action = (CLI.Configuration.eActions)(outputAction.ActionIdx);
@@ -480,17 +480,15 @@ namespace g4gui.ViewModels
         public void RestorePresenter_ConfigSettings()
         {
             // Ensure the Config is updated
-            ActionIdxToPresenterTapConverter converter = new ActionIdxToPresenterTapConverter();
-
             MainWindow_ViewModel.SpeedMods[4].Speed = SpeedModifier.kDefaultPresenterSpeed;
 
-            PresenterGestureActions[0].Gesture.TapAction.ActionIdx = 47;
-            PresenterGestureActions[1].Gesture.TapAction.ActionIdx = 46;
-            PresenterGestureActions[2].Gesture.TapAction.ActionIdx = 46;
+            PresenterGestureActions[0].Gesture.TapAction.ActionIdx = (int)CLI.Configuration.eActions.PRESENTER_FORWARD;
+            PresenterGestureActions[1].Gesture.TapAction.ActionIdx = (int)CLI.Configuration.eActions.PRESENTER_BACKWARD;
+            PresenterGestureActions[2].Gesture.TapAction.ActionIdx = (int)CLI.Configuration.eActions.PRESENTER_BACKWARD;
 
-            PresenterGestureActions[0].Gesture.m_PresenterHolds = 2;
-            PresenterGestureActions[1].Gesture.m_PresenterHolds = 1;
-            PresenterGestureActions[2].Gesture.m_PresenterHolds = 1;
+            PresenterGestureActions[0].Gesture.m_PresenterHolds = (int)OutputActionEnums.PresenterHolds.LASER;
+            PresenterGestureActions[1].Gesture.m_PresenterHolds = (int)OutputActionEnums.PresenterHolds.SPOTLIGHT;
+            PresenterGestureActions[2].Gesture.m_PresenterHolds = (int)OutputActionEnums.PresenterHolds.SPOTLIGHT;
 
             for (int i = 0; i < 3; i++)
             {

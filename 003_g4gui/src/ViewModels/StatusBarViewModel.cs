@@ -97,8 +97,8 @@ namespace g4gui.ViewModels
         {
             get
             {
-                // Recovery is offered for every product id except 48.
-                if (DeviceModel.devInfo.prod_id == 48)
+                // Recovery is offered for every product id except the PROPOINT's.
+                if (DeviceModel.devInfo.prod_id == (int)DevInfo.eVariant.PROPOINT)
                     return false;
                 else
                     return true;
@@ -208,7 +208,7 @@ namespace g4gui.ViewModels
         {
             if (e.PropertyName == "ConnectionState")
             {
-                ConnectionStateGlyph = $"{ConnectionStateGlyphLookup[(int)ConnectionState]}";
+                ConnectionStateGlyph = $"{ConnectionStateGlyphLookup[ConnectionState]}";
 
                 if ((ConnectionStates)ConnectionState == ConnectionStates.DEVICE_OPENED)
                 {

@@ -38,7 +38,7 @@ namespace g4gui.ViewModels
         /// The command parameter must be a boxed eHelpItems. The two gesture items flip their
         /// direction's link, and any other item is ignored.
         /// </summary>
-        void Action1(object obj)
+        void ToggleLink(object obj)
         {
             switch((HelpItems.eHelpItems)obj)
             {
@@ -70,7 +70,7 @@ namespace g4gui.ViewModels
             VariantImagesViewModel = variantImagesViewModel;
             // Any change on the vertical gesture refreshes every binding on this view model.
             VertGesture.PropertyChanged += VertGesture_PropertyChanged;
-            _LinkCommand = new RelayCommand((obj) => Action1(obj));
+            _LinkCommand = new RelayCommand(ToggleLink);
             CustomKeyCommand = new RelayCommand(PickCustomKey);
             // These self-assignments run the setters, which read the current OpMode, write it
             // back, and set the link icon to match. Without them both icons start null.
@@ -94,8 +94,8 @@ namespace g4gui.ViewModels
 
         void Update()
         {
-            IsVertBidir = VertGesture.OpMode == GestureOpMode.Bi ? true : false;
-            IsHorizBidir = HorizGesture.OpMode == GestureOpMode.Bi ? true : false;
+            IsVertBidir = VertGesture.OpMode == GestureOpMode.Bi;
+            IsHorizBidir = HorizGesture.OpMode == GestureOpMode.Bi;
         }
 
         private GestureOutputAction _horizGesture;
@@ -125,7 +125,7 @@ namespace g4gui.ViewModels
             {
                 // The value comes from the gesture's OpMode, not the backing field. The field
                 // exists only so SetProperty can raise the notification.
-                return HorizGesture.OpMode == GestureOpMode.Bi ? true : false;
+                return HorizGesture.OpMode == GestureOpMode.Bi;
             }
             set
             {
@@ -142,7 +142,7 @@ namespace g4gui.ViewModels
         {
             get
             {
-                return VertGesture.OpMode == GestureOpMode.Bi ? true : false;
+                return VertGesture.OpMode == GestureOpMode.Bi;
             }
             set
             {

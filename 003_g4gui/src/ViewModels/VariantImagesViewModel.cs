@@ -271,14 +271,11 @@ namespace g4gui.ViewModels
             get => button2Visibility;
             set => SetProperty(ref button2Visibility, value);
         }
-        Visibility rearButtonVisibility = Visibility.Visible;
-        /// <summary>
-        /// The backing field is named rearButtonVisibility.
-        /// </summary>
+        Visibility button3Visibility = Visibility.Visible;
         public Visibility Button3Visibility
         {
-            get => rearButtonVisibility;
-            set => SetProperty(ref rearButtonVisibility, value);
+            get => button3Visibility;
+            set => SetProperty(ref button3Visibility, value);
         }
         Visibility button5Visibility = Visibility.Visible;
         public Visibility Button5Visibility
@@ -466,15 +463,15 @@ namespace g4gui.ViewModels
                 }
                 else
                 {
-                    UpdatePenGripHighlightPaths(((DevInfo.eVariant)DeviceModel.devInfo.prod_id));
+                    UpdatePenGripHighlightPaths(thisVariant);
                 }
                 // Entries mb[0]..mb[4] fill Mb1Name..Mb5Name, so each variant needs at least five
                 // names.
-                Mb1Name = DevInfo.variantButtonNamesDict[((DevInfo.eVariant)(DeviceModel.devInfo.prod_id))].mb[0];
-                Mb2Name = DevInfo.variantButtonNamesDict[((DevInfo.eVariant)(DeviceModel.devInfo.prod_id))].mb[1];
-                Mb3Name = DevInfo.variantButtonNamesDict[((DevInfo.eVariant)(DeviceModel.devInfo.prod_id))].mb[2];
-                Mb4Name = DevInfo.variantButtonNamesDict[((DevInfo.eVariant)(DeviceModel.devInfo.prod_id))].mb[3];
-                Mb5Name = DevInfo.variantButtonNamesDict[((DevInfo.eVariant)(DeviceModel.devInfo.prod_id))].mb[4];
+                Mb1Name = DevInfo.variantButtonNamesDict[thisVariant].mb[0];
+                Mb2Name = DevInfo.variantButtonNamesDict[thisVariant].mb[1];
+                Mb3Name = DevInfo.variantButtonNamesDict[thisVariant].mb[2];
+                Mb4Name = DevInfo.variantButtonNamesDict[thisVariant].mb[3];
+                Mb5Name = DevInfo.variantButtonNamesDict[thisVariant].mb[4];
             }
         }
 
