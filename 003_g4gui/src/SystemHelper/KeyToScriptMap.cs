@@ -16,13 +16,13 @@ namespace g4gui.SystemHelper
             {
                 // When nothing matches, Find returns default(KeyValuePair), whose Key is Key.None,
                 // and the next check relies on that. If a key appears twice, the first entry wins.
-                KeyValuePair<Key, string> d = Map.Find(x => x.Key == k);
+                KeyValuePair<Key, string> entry = Map.Find(x => x.Key == k);
 
                 // js keycode not found, return the gt3 string
-                if (d.Key == Key.None)
+                if (entry.Key == Key.None)
                     return k.ToString();
 
-                return d.Value;
+                return entry.Value;
             }
             catch (Exception)
             {

@@ -111,7 +111,7 @@ namespace g4gui.UIPrimatives
         }
 
         /// <summary>
-        /// Called when the Value of RadialProgressBar changes - actually called when it has changed
+        /// Called when the Value of CircularProgressBar changes - actually called when it has changed
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -121,15 +121,11 @@ namespace g4gui.UIPrimatives
             // 1. Calculate the new EndAngle
             double prcntChange = e.NewValue/pBar.Maximum;
 
-
-            double arcOffset = (360 - ArcLength)/2;
             // Example: ArcLength 270 with Value 50 of Maximum 100 gives a 135 degree sweep, so the
             // target angle is -90 + 135 = 45.
             double newArcLength = ArcLength*prcntChange;
             ArcStartPoint = new Point(Radius*Math.Cos((StartAngle*Math.PI)/180),
                                       Radius*Math.Sin((StartAngle*Math.PI)/180));
-            Point newEndPoint = new Point(Radius*Math.Cos(((StartAngle + newArcLength)*Math.PI)/180),
-                                          Radius*Math.Sin(((StartAngle + newArcLength)*Math.PI)/180));
 
             // 3. Animate it to the correct value
             var from = EndAngle;
@@ -137,10 +133,10 @@ namespace g4gui.UIPrimatives
             // Scaled to the angle covered: 135 degrees takes about 187.5 ms. A zero change would
             // give 0 ms, so a 10 ms minimum is used.
             double duration = (Math.Abs(from - to)/359.999)*500.0; // 1/2 second at full range.
-            var rtn = new DoubleAnimation(from, StartAngle + newArcLength, TimeSpan.FromMilliseconds(duration > 0.0 ? duration : 10.0));
+            var animation = new DoubleAnimation(from, to, TimeSpan.FromMilliseconds(duration > 0.0 ? duration : 10.0));
             // "from" reads EndAngle's current animated value, so a new animation picks up from
             // wherever the previous one has reached, and replaces it.
-            pBar.BeginAnimation(EndAngleProperty, rtn, HandoffBehavior.SnapshotAndReplace);
+            pBar.BeginAnimation(EndAngleProperty, animation, HandoffBehavior.SnapshotAndReplace);
         }
 
         private void CircularProgressBar_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -271,8 +267,6 @@ namespace g4gui.UIPrimatives
 
         private void UpdateEndPoint()
         {
-            double prcntChange = ArcLength * (Value / Maximum);
-
             ArcStartPoint =
                 new Point(Radius*Math.Cos((StartAngle*Math.PI)/180),
                           Radius*Math.Sin((StartAngle*Math.PI)/180));
@@ -289,10 +283,9 @@ namespace g4gui.UIPrimatives
                 IsLargeArc = false;
             }
 
-            Point endPnt =
+            ArcEndPoint =
                 new Point(Radius*Math.Cos((EndAngle*Math.PI)/180),
                           Radius*Math.Sin((EndAngle*Math.PI)/180));
-            ArcEndPoint = endPnt;
             // Exact equality happens when the sweep is zero, and the empty arc is then hidden.
             if (ArcEndPoint == ArcStartPoint)
             {

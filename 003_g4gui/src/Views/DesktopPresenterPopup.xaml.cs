@@ -68,8 +68,7 @@ namespace g4gui.Views
             if (b != null)
                 if (!IsDragActive)
                 {
-                    var tag = b.Tag;
-                    string stag = tag as string;
+                    string stag = b.Tag as string;
                     if (stag != null)
                     {
                         switch(stag)
@@ -156,8 +155,7 @@ namespace g4gui.Views
             if (b != null)
                 if (!IsDragActive)
                 {
-                    var tag = b.Tag;
-                    string stag = tag as string;
+                    string stag = b.Tag as string;
                     if (stag != null)
                     {
 
@@ -228,8 +226,7 @@ namespace g4gui.Views
             if (b!=null)
             if(!IsDragActive)
             {
-                var tag = b.Tag;
-                string stag = tag as string;
+                string stag = b.Tag as string;
                 if (stag != null)
                 {
                     switch (stag)

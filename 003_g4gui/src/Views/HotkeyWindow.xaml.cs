@@ -81,7 +81,6 @@ namespace g4gui.Views
             // untouched.
             if(KeyToHid.TryGetValue(OutputKey.Key, out HidKey))
             {
-                outputAction = new OutputAction();
                 outputAction = initial;
                 outputAction.CustomKey = HidKey;
                 outputAction.CustomMod = OutputKey.GetModFlags();

@@ -66,9 +66,9 @@ namespace g4gui.WpfInfrastructure.Converters
             // value must be a valid index into UnidirectionalTypeOptions, or the indexer throws.
             var incrementValue = DisplayStringCollections.UnidirectionalTypeOptions[(int)value].Value;
             // The option value is narrowed to byte before becoming a Unidirectional.
-            var test = (Unidirectional)Enum.ToObject(typeof(Unidirectional), (byte)incrementValue);
+            var direction = (Unidirectional)Enum.ToObject(typeof(Unidirectional), (byte)incrementValue);
             CLI.Configuration.eActions action;
-            if (GT3ActionsReversed.TryGetValue(test, out action))
+            if (GT3ActionsReversed.TryGetValue(direction, out action))
             {
                 return System.Convert.ToInt32(action);
             }

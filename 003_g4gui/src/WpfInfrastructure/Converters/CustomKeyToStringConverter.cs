@@ -168,7 +168,6 @@ namespace g4gui.WpfInfrastructure.Converters
 
             // Look up prismKey -> WPFKey and create a new hotkey on the fly for binding in the UI
             ModifierKeys keyMods = ModifierKeys.None;
-            KeyConverter converter = new KeyConverter();
             OutputAction eventAction = (OutputAction)value;
             keyMods = Hotkey.GetModifiers(eventAction.CustomMod);
             // A CustomKey outside the array throws IndexOutOfRangeException. Codes stored as 0

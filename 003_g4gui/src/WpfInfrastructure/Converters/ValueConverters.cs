@@ -75,8 +75,7 @@ namespace g4gui.WpfInfrastructure.Converters
                 return null;
             }
 
-            // Equivalent to !ShouldInvert.
-            bool positive = (this.ShouldInvert ? 0 : 1) == 1;
+            bool positive = !this.ShouldInvert;
             return (signedVal >= 0) ? positive : !positive;
         }
 
@@ -192,7 +191,7 @@ namespace g4gui.WpfInfrastructure.Converters
         /// Keys run 0 to 10 with rising values. Convert scans in insertion order for the first step
         /// at or above the value, so entries must stay ascending.
         /// </summary>
-        public static Dictionary<int, int> ScrollLoopkup = new Dictionary<int, int>()
+        public static Dictionary<int, int> ScrollLookup = new Dictionary<int, int>()
         {
             {0,1},
             {1,2},
@@ -207,7 +206,7 @@ namespace g4gui.WpfInfrastructure.Converters
             {10,127}
         };
 
-        public static Dictionary<int, int> SliderLoopkup = new Dictionary<int, int>()
+        public static Dictionary<int, int> SliderLookup = new Dictionary<int, int>()
         {
             {0,1},
             {1,2},
@@ -239,11 +238,11 @@ namespace g4gui.WpfInfrastructure.Converters
 
             int valueToFind = System.Convert.ToInt32(value);
 
-            // TRACKING, HORIZONTAL and VERTICAL all share SliderLoopkup; only SCROLL uses the
+            // TRACKING, HORIZONTAL and VERTICAL all share SliderLookup; only SCROLL uses the
             // scroll table.
-            var idToSearch = (SpeedType == SpeedIds.SCROLL) ? ScrollLoopkup : SliderLoopkup;
+            var lookup = (SpeedType == SpeedIds.SCROLL) ? ScrollLookup : SliderLookup;
 
-            foreach (var pair in idToSearch)
+            foreach (var pair in lookup)
             {
                 // Rounds up to the next step. For example, scroll speed 12 gives position 4 (15),
                 // and slider speed 8 gives position 7 (10).
@@ -268,9 +267,9 @@ namespace g4gui.WpfInfrastructure.Converters
             // A position outside 0 to 10 falls back to key 6's slot number, i.e. raw 6, not the
             // table value (7 on the slider, 40 for scroll).
             int innerDefaultValue = 6;
-            var idToSearch = (SpeedType == SpeedIds.SCROLL) ? ScrollLoopkup : SliderLoopkup;
+            var lookup = (SpeedType == SpeedIds.SCROLL) ? ScrollLookup : SliderLookup;
 
-            foreach (var pair in idToSearch)
+            foreach (var pair in lookup)
             {
                 if (valueToFind == pair.Key)
                 {
