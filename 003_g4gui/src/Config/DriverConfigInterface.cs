@@ -9,7 +9,7 @@ namespace g4gui.Config
         /// <summary>
         /// string.Concat treats an unset LocalAppData as empty, leaving a drive-root path.
         /// </summary>
-        private static readonly string kConfigPath = string.Concat( Environment.GetEnvironmentVariable( "LocalAppData" ), WpfInfrastructure.UiConstants.SettingsPath );
+        private static readonly string kConfigPath = App.SettingsFolder;
         private static readonly string kConfigFile = string.Concat( kConfigPath, "DriverConfig.toml" );
 
         public static DriverConfig cfg = null;

@@ -1,5 +1,4 @@
 using System;
-using g4gui.WpfInfrastructure;
 
 namespace g4gui.MacroLibrary
 {
@@ -9,7 +8,7 @@ namespace g4gui.MacroLibrary
     /// </summary>
     public class MacroEntry
     {
-        public static readonly string kScriptSearchFolder = string.Concat(Environment.GetEnvironmentVariable("LocalAppData"), UiConstants.SettingsPath, @"Scripts\");
+        public static readonly string kScriptSearchFolder = string.Concat(App.SettingsFolder, @"Scripts\");
 
         public string Name { get; set; }
         public string ScriptPath { get; set; }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using g4gui.Resources;
-using g4gui.WpfInfrastructure;
 
 namespace g4gui.MacroLibrary
 {
@@ -22,7 +21,7 @@ namespace g4gui.MacroLibrary
             public MacroEntry[] Macro { get; set; } = new MacroEntry[0];
         }
 
-        private static readonly string kLibraryFile = string.Concat(Environment.GetEnvironmentVariable("LocalAppData"), UiConstants.SettingsPath, "MacroLibrary.toml");
+        private static readonly string kLibraryFile = string.Concat(App.SettingsFolder, "MacroLibrary.toml");
 
         private readonly csutils.TomlConfigFile tomlFile = new csutils.TomlConfigFile();
 
